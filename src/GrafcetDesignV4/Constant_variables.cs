@@ -1,4 +1,3 @@
-using AxWMPLib;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 
@@ -11,9 +10,11 @@ namespace Grafcet_Design
         sub_grafcet = 2
     }
 
+    // GrafCetの節どおしの矢印を表す列挙体
     public enum LinkType
     {
         track = 0,
+        finish = track,
         divergence_and = 1,
         convergence_and = 2,
         divergence_or = 3,

@@ -317,12 +317,14 @@ namespace Grafcet_design_v4
         {
             int index = grafcet_graphics.grafcet.GetGrafcetNodeIndexAdvance(TV_fullpath);
             int number = Convert.ToInt32(TB_Number.Text) % 10;
-            if (number - 1 >= 0 && (number + 1 < grafcet_graphics.grafcet.grafcet_node_list[index].grafcet.Count))
+            if (number - 1 >= 0)
             {
                 grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[number - 1].link_output_number = grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[number].link_output_number;
                 grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[number - 1].link_output_type = grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[number].link_output_type;
             }
             grafcet_graphics.grafcet.grafcet_node_list[index].grafcet.Remove(grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[number]);
+            foreach (Step s in grafcet_graphics.grafcet.grafcet_node_list[index].grafcet)
+                s.link_output_number = s.link_output_number.Select(n => n % 10 > number ? n - 1 : n).ToList();
             grafcet_graphics.grafcet.OptimizeStepList(TV_fullpath);
             UpdateLV(grafcet_graphics.grafcet.SelectStepListAdvance(TV_fullpath));
             if (number - 1 >= 0)
@@ -488,6 +490,7 @@ namespace Grafcet_design_v4
         {
             TV_level = 0;
             TV_index = 0;
+            TV_fullpath = "Main";
             TN_stack = new Stack<TreeNode>();
             frame = new Bitmap(PB_grafcet.Width, PB_grafcet.Height);
             grafcet_graphics = new GrafcetGraphics(PB_grafcet.Width, PB_grafcet.Height, Graphics.FromImage(frame));

@@ -26,7 +26,7 @@ namespace Grafcet_design_v4
                     if (i % 10 != 0)   
                         text += "self.X" + i.ToString() + " = ";
                 }
-                text += "1" + "\n";
+                text += "0" + "\n";
 
                 return text;
             }
