@@ -35,6 +35,7 @@ namespace Grafcet_design_v4
             this.TB_help.Name = "TB_help";
             this.TB_help.ReadOnly = true;
             this.TB_help.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.TB_help.TabStop = false;
             this.TB_help.Text = String.Join("\r\n", new string[] {
             "Steps",
             "  Add appends a step after the last one of the shown chart and links it; select a step in the Step List or click its box to edit it.",
@@ -58,7 +59,7 @@ namespace Grafcet_design_v4
             "",
             "File",
             "  New : an empty chart. Open .json / Save as .json : the chart. Save as .png : the drawing.",
-            "  Export .C, Export .vhd, Export Python : the chart as one C, VHDL or Python file.",
+            "  Export .C, Export Python : the chart and its sub-grafcets as one C or Python file. Export .vhd : the main chart as one VHDL file.",
             "  Export VHDL Project : one .vhd file per entity (Main and each sub-grafcet) into a folder."});
             // 
             // Form_help
