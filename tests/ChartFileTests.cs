@@ -55,6 +55,24 @@ namespace Grafcet_design_v4.Tests
         }
 
         [Fact]
+        public void SavedActionKeepsItsCommasAndBraces()
+        {
+            string path;
+            using (Form_Grafcet form = Ui.Start())
+            {
+                Ui.Call(form, "BTN_add_Click");
+                Ui.Select(form, 0);
+                Ui.Field<TextBox>(form, "TB_action").Text = "open {valve}, wait";
+                Ui.Call(form, "BTN_apply_Click");
+                path = Ui.Save(form, "savejsonToolStripMenuItem_Click", "commas.json");
+            }
+            using (Form_Grafcet form = Ui.Open(File.ReadAllText(path)))
+            {
+                Assert.Equal("0:open {valve}, wait", Ui.Listed(form));
+            }
+        }
+
+        [Fact]
         public void BrokenJsonOpensAsAnEmptyChart()
         {
             using (Form_Grafcet form = Ui.Open("[{\"StepNumber\":"))
@@ -80,6 +98,16 @@ namespace Grafcet_design_v4.Tests
         }
 
         [Fact]
+        public void PngBeforeAnyDrawingIsTheEmptyFrame()
+        {
+            using (Form_Grafcet form = Ui.Start())
+            using (Bitmap png = new Bitmap(Ui.Save(form, "saveAspngToolStripMenuItem_Click", "empty.png")))
+            {
+                Assert.Equal(form.frame.Size, png.Size);
+            }
+        }
+
+        [Fact]
         public void CExportHoldsEachTransition()
         {
             using (Form_Grafcet form = Ui.Open(Ui.Chart))
@@ -88,7 +116,7 @@ namespace Grafcet_design_v4.Tests
                 Assert.Contains("int X0 = 1, X1 = 0, X2 = 0, X3 = 0, X4 = 0, X5 = 0, X6 = 0, X7 = 0, X70 = 1, X71 = 0;", c);
                 Assert.Contains("if((X0 == 1) && (start))\n\t{\n\t\tX0 = 0;\n\t\tX1 = 1;", c);
                 Assert.Contains("if((X1 == 1) && (a))\n\t{\n\t\tX1 = 0;\n\t\tX2 = 1;\n\t\tX3 = 1;", c);
-                Assert.Contains("if((X2 == 1)&& (X3 == 1))\n\t{\n\t\tX2 = 0;\n\t\tX3 = 0;\n\t\tX4 = 1;", c);
+                Assert.Contains("if((X2 == 1)&& (X3 == 1) && (b))\n\t{\n\t\tX2 = 0;\n\t\tX3 = 0;\n\t\tX4 = 1;", c);
                 Assert.Contains("\t\telse if(d)\n\t\t{\n\t\t\tX4 = 0;\n\t\t\tX6 = 1;", c);
                 Assert.Contains("if(X6 == 1 && (f))\n\t{\n\t\tX6 = 0;\n\t\tX7 = 1;", c);
                 Assert.Contains("void grafcet7()\n{\n\n\tif((X70 == 1) && (h))\n\t{\n\t\tX70 = 0;\n\t\tX71 = 1;", c);
@@ -121,7 +149,7 @@ namespace Grafcet_design_v4.Tests
                 Assert.Contains("\t\tself.X0 = self.X70 = 1\n\t\tself.X1 = self.X2 = self.X3 = self.X4 = self.X5 = self.X6 = self.X7 = self.X71 = 0\n", py);
                 Assert.Contains("\t\tif self.X0 == 1 and start:\n\t\t\tself.X0 = 0\n\t\t\tself.X1 = 1\n", py);
                 Assert.Contains("\t\tif self.X1 == 1 and a:\n\t\t\tself.X1 = 0\n\t\t\tself.X2 = 1\n\t\t\tself.X3 = 1", py);
-                Assert.Contains("\t\tif self.X2 == 1 and self.X3 == 1 :\n\t\t\tself.X2 = 0\n\t\t\tself.X3 = 0\n\t\t\tself.X4 = 1", py);
+                Assert.Contains("\t\tif self.X2 == 1 and self.X3 == 1 and b:\n\t\t\tself.X2 = 0\n\t\t\tself.X3 = 0\n\t\t\tself.X4 = 1", py);
                 Assert.Contains("\t\t\telif d:\n\t\t\t\tself.X4 = 0\n\t\t\t\tself.X6 = 1", py);
                 Assert.Contains("\t\tif self.X6 == 1 and f:\n\t\t\tself.X6 = 0\n\t\t\tself.X7 = 1", py);
                 Assert.Contains("\tdef grafcet7(self):\n\n\t\tif self.X70 == 1 and h:\n\t\t\tself.X70 = 0\n\t\t\tself.X71 = 1", py);

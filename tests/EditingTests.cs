@@ -30,6 +30,7 @@ namespace Grafcet_design_v4.Tests
                 Assert.Equal("0:action 1:action 2:action", Ui.Listed(form));
                 Assert.Equal("0>1 1>2 2>0", Ui.Links(form));
                 Assert.Equal("initial normal normal", string.Join(" ", Ui.Steps(form).Select(s => s.step_type)));
+                Assert.Equal(new[] { 1, 1, 1 }, Ui.Steps(form).Select(s => s.link_input_type.Count(t => t == LinkType.track)));
                 Assert.Equal("2", Ui.Field<TextBox>(form, "TB_Number").Text);
                 Assert.Equal("R2", Ui.Field<TextBox>(form, "TB_condition").Text);
                 Point p = Ui.StepBox(form, 2);
@@ -90,6 +91,31 @@ namespace Grafcet_design_v4.Tests
                 Assert.Equal(StepType.sub_grafcet, Ui.Steps(form)[1].step_type);
                 Assert.Equal("Main\\pump", Ui.Node(form, "Main\\pump").FullPath);
                 Assert.Contains("1:pump*", Ui.Listed(form));
+
+                // A number that is not one is refused with a message, by Enter and by the combo box.
+                Ui.Field<TextBox>(form, "TB_Number").Text = "x";
+                Ui.Dismiss();
+                Ui.Call(form, "TB_Number_KeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.NotNull(Ui.Message);
+                Ui.Dismiss();
+                Ui.Call(form, "CB_step_type_SelectionChangeCommitted");
+                Assert.NotNull(Ui.Message);
+                Assert.Contains("1:pump*", Ui.Listed(form));
+            }
+        }
+
+        [Fact]
+        public void FirstStepBecomesASubGrafcet()
+        {
+            using (Form_Grafcet form = Ui.Start())
+            {
+                Ui.Call(form, "BTN_add_Click");
+                Ui.Call(form, "BTN_add_Click");
+                Ui.Select(form, 0);
+                Ui.Field<ComboBox>(form, "CB_step_type").SelectedIndex = (int)StepType.sub_grafcet;
+                Ui.Call(form, "BTN_apply_Click");
+                Assert.Equal("0:action* 1:action", Ui.Listed(form));
+                Assert.Single(Ui.Node(form, "Main").Nodes);
             }
         }
 
@@ -109,6 +135,16 @@ namespace Grafcet_design_v4.Tests
                 Ui.Call(form, "BTN_remove_Click");
                 Assert.Equal("0>1 1>0", Ui.Links(form));
                 Assert.Equal("0:action 1:action", Ui.Listed(form));
+
+                // Remove once more after the last step is gone.
+                Ui.Select(form, 1);
+                Ui.Call(form, "BTN_remove_Click");
+                Ui.Select(form, 0);
+                Ui.Call(form, "BTN_remove_Click");
+                Assert.Equal("", Ui.Listed(form));
+                Ui.Dismiss();
+                Ui.Call(form, "BTN_remove_Click");
+                Assert.Equal("Step setting error.", Ui.Message);
             }
         }
 

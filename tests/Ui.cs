@@ -27,20 +27,42 @@ namespace Grafcet_design_v4.Tests
             owner.GetType().GetMethod(handler, Members).Invoke(owner, new object[] { null, e ?? EventArgs.Empty });
         }
 
-        // Types path into the next file dialog and presses its Save or Open button.
-        public static void Answer(string path)
+        // Acts on the next shown window of that kind.
+        static void Next(string kind, Action<Form> act)
         {
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible && f.AcceptButton != null);
-                if (dialog == null)
+                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == kind && f.Visible && (kind != "DialogForm" || f.AcceptButton != null));
+                if (window == null)
                     return;
                 timer.Stop();
-                dialog.ActiveControl.Text = path;
-                dialog.AcceptButton.PerformClick();
+                act(window);
             };
             timer.Start();
+        }
+
+        // Types path into the next file dialog and presses its Save or Open button.
+        public static void Answer(string path)
+        {
+            Next("DialogForm", dialog =>
+            {
+                dialog.ActiveControl.Text = path;
+                dialog.AcceptButton.PerformClick();
+            });
+        }
+
+        // The text of the last message box that Dismiss closed.
+        public static string Message;
+
+        public static void Dismiss()
+        {
+            Message = null;
+            Next("MessageBoxForm", box =>
+            {
+                Message = (string)box.GetType().GetField("msgbox_text", Members).GetValue(box);
+                box.Close();
+            });
         }
 
         public static string Temp(string name)
@@ -159,5 +181,19 @@ namespace Grafcet_design_v4.Tests
                 S(10, "initial", "o10", "track", "11", "11", "\"p\"") + "," +
                 S(11, "sub_grafcet", "inner", "track", "10", "10", "\"q\"",
                     S(110, "initial", "i110", "track", "111", "111", "\"r\"") + "," + S(111, "normal", "i111", "track", "110", "110", "\"s\"")))) + "]";
+
+        // Main starts two instances (steps 1 and 2) of sub-grafcet motor, whose branches meet again at its first step.
+        public static readonly string Twins = "[" + string.Join(",",
+            S(0, "initial", "init", "divergence_and", "1,2", "1,2", "\"go\""),
+            S(1, "sub_grafcet", "motor", "convergence_and", "0", "0", "\"done\"", Motor(10)),
+            S(2, "sub_grafcet", "motor", "convergence_and", "0", "0", "\"done\"", Motor(20))) + "]";
+
+        static string Motor(int n)
+        {
+            string branches = (n + 1) + "," + (n + 2);
+            return S(n, "initial", "m" + n, "divergence_or", branches, branches, "\"p\",\"q\"") + "," +
+                S(n + 1, "normal", "m" + (n + 1), "convergence_or", "" + n, "" + n, "\"r\"") + "," +
+                S(n + 2, "normal", "m" + (n + 2), "convergence_or", "" + n, "" + n, "\"s\"");
+        }
     }
 }

@@ -71,14 +71,40 @@ namespace Grafcet_design_v4.Tests
                 string inner = File.ReadAllText(Path.Combine(folder, "inner.vhd"));
                 Assert.Contains("entity inner is\nport(\n\tled\t:\tout std_logic;\n\tclk\t:\tin std_logic;\n\tX11\t:\tin std_logic;\n\tX11_finish\t:\tbuffer std_logic;", inner);
                 Assert.Contains("if X110 = '1' and r then", inner);
+                Assert.Contains("\telsif X11_finish = '1' then\n\t\tX11_finish <= '0';\n\t\tX110<='1'", inner);
                 string outer = File.ReadAllText(Path.Combine(folder, "outer.vhd"));
                 Assert.Contains("\tcomponent inner port (\n\t\tled : out\tstd_logic;\n\t\tclk : in\tstd_logic;\n\t\tX11\t:\tin std_logic;", outer);
                 Assert.Contains("\tsignal lamp : std_logic;", outer);
+                Assert.Contains("\tsignal X11_finish\t:\t std_logic := '0';", outer);
                 Assert.Contains("\tInst_inner : inner port map(\n\t\tled => lamp,\n\t\tclk => clk,", outer);
                 Assert.Contains("entity outer is\nport(\n\tclk\t:\tin std_logic;\n\tX1\t:\tin std_logic;", outer);
                 string main = File.ReadAllText(Path.Combine(folder, "Main.vhd"));
                 Assert.Contains("\tInst_outer : outer port map(\n\t\tclk => clk,\n\t\tX1 => X1,", main);
                 Assert.DoesNotContain("X0_finish", main.Substring(0, main.IndexOf("architecture")));
+            }
+        }
+
+        [Fact]
+        public void EachInstanceKeepsItsWiringAndAnOrConvergenceEndsTheSubGrafcet()
+        {
+            using (Form_Grafcet form = Ui.Open(Ui.Twins))
+            using (Form_VHDL window = ProjectWindow(form))
+            {
+                ListBox entities = Control<ListBox>(window, "LB_entity");
+                entities.SelectedIndex = 1;
+                Control<DataGridView>(window, "DGV_port").Rows.Add("led", "out", "");
+                entities.SelectedIndex = 0;
+                DataGridView pins = Control<DataGridView>(window, "DGV_connection");
+                pins.Rows[0].Cells[2].Value = "lamp1";
+                pins.Rows[1].Cells[2].Value = "lamp2";
+
+                string folder = Folder();
+                window.Export(folder);
+                string main = File.ReadAllText(Path.Combine(folder, "Main.vhd"));
+                Assert.Contains("port map(\n\t\tled => lamp1,\n\t\tclk => clk,\n\t\tX1 => X1,", main);
+                Assert.Contains("port map(\n\t\tled => lamp2,\n\t\tclk => clk,\n\t\tX2 => X2,", main);
+                string motor = File.ReadAllText(Path.Combine(folder, "motor.vhd"));
+                Assert.Contains("if X21 = '1' and r then\n\t\n\t\tX21 <= '0';\n\t\tX2_finish <= '1';", motor);
             }
         }
 

@@ -424,6 +424,7 @@ namespace Grafcet_Design
             pointArray[2].X = p.X + this.triangle_length;
             pointArray[2].Y = p.Y - this.triangle_length;
             graphics.FillPolygon(brush, pointArray);
+            brush.Dispose();
         }
 
         private void DrawFillTriangleLeft(Point p)
@@ -453,6 +454,7 @@ namespace Grafcet_Design
             pointArray[2].X = p.X - this.triangle_length;
             pointArray[2].Y = p.Y + this.triangle_length;
             graphics.FillPolygon(brush, pointArray);
+            brush.Dispose();
         }
 
         private void DrawFillTriangleRight(Point p)
@@ -483,6 +485,7 @@ namespace Grafcet_Design
             pointArray[2].X = p.X + this.triangle_length;
             pointArray[2].Y = p.Y + this.triangle_length;
             graphics.FillPolygon(brush, pointArray);
+            brush.Dispose();
         }
 
         private void DrawInitial(Point p, Step step)
@@ -1007,11 +1010,6 @@ namespace Grafcet_Design
             int num_p = step.link_output_number.Count;
             int base_left = p.X - (divergence_base_length / 2) * num_p + 30;
             int base_interval = ((divergence_base_length * num_p) - 60) / (num_p - 1);
-            for (int i = 0; i < num_p; i++)
-            {
-                graphics.DrawLine(black_pen, new Point(base_left + base_interval * i, p.Y + divergence_and_top_v_length + 5),
-                                                new Point(base_left + base_interval * i, p.Y + divergence_and_top_v_length + divergence_and_bottom_v_length));
-            }
             int count = 0;
             foreach (int num in step.link_output_number)
             {
@@ -1055,8 +1053,6 @@ namespace Grafcet_Design
                 Point p2 = new Point(base_left + base_interval * count, p.Y + divergence_or_top_v_length + divergence_or_bottom_v_length);
                 if (!grafcet.step_input_point.ContainsKey(num))
                     grafcet.step_input_point.Add(num, p2);
-                else
-                    DrawInteract(grafcet.step_list[num % 10], p2);
                 if (!grafcet.step_output_point.ContainsKey(num))
                     grafcet.step_output_point.Add(num, new Point(p2.X, p2.Y + step_rect_size.Height));
                 LinkToStep(grafcet.step_list[num % 10]);

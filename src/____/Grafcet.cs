@@ -217,7 +217,7 @@ namespace Grafcet_Design
                     foreach (GrafcetNode gn in grafcet_node_list)
                     {
 
-                        if (sl[c].step_number == gn.parent_number)
+                        if (sl[c].step_number == gn.parent_number && gn.level == level + 1)
                         {
                             grafcet_list = gn.grafcet;
                             break;
@@ -422,6 +422,7 @@ namespace Grafcet_Design
                             if (flag)
                             {
                                 grafcet_node_list[selectIndex].grafcet[num % 10].link_input_type = new List<LinkType>();
+                                grafcet_node_list[selectIndex].grafcet[num % 10].link_input_type.Add(js.link_output_type);
                                 grafcet_node_list[selectIndex].grafcet[num % 10].link_input_number = new List<int>();
                                 grafcet_node_list[selectIndex].grafcet[num % 10].link_input_number.Add(js.step_number);
                                 flag = false;

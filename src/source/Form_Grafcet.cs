@@ -113,6 +113,7 @@ namespace Grafcet_design_v4
                 temp.focus_sub_grafcet = focus_sub_grafcet;
                 temp.ReflashFrame();
                 PB_grafcet.Image = frame;
+                temp.graphics.Dispose();
             }
             catch (Exception e)
             {
@@ -362,7 +363,16 @@ namespace Grafcet_design_v4
         }
         private void BTN_remove_Click(object sender, EventArgs e)
         {
-            RemoveStep();
+            try
+            {
+                RemoveStep();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Step setting error.");
+
+                Console.WriteLine(ex.ToString());
+            }
             TC_grafcet.SelectedTab = TC_grafcet.TabPages[1];
         }
         private void LV_step_SelectedIndexChanged(object sender, EventArgs e)
@@ -411,9 +421,9 @@ namespace Grafcet_design_v4
                         line = sr.ReadLine();
                         text += line + "\r\n";
                     }
+                    sr.Close();
                     grafcet_graphics = new GrafcetGraphics(PB_grafcet.Width, PB_grafcet.Height, Graphics.FromImage(frame), text);
 
-                    sr.Close();
                     UpdatePB(grafcet_graphics.grafcet.step_list);
                     UpdateLV(grafcet_graphics.grafcet.step_list);
                     UpdateTV(grafcet_graphics.grafcet.step_list);
@@ -458,10 +468,15 @@ namespace Grafcet_design_v4
                 {
                     using (StreamWriter sw = new StreamWriter(sfd.FileName, false))
                     {
+                        bool quoted = false;
                         for (int i = 0; i < text.Length; i++)
                         {
                             result += text[i];
-                            if (text[i] == ',' || text[i] == '{' || text[i] == '}')
+                            if (text[i] == '\\')
+                                result += text[++i];
+                            else if (text[i] == '"')
+                                quoted = !quoted;
+                            else if (!quoted && (text[i] == ',' || text[i] == '{' || text[i] == '}'))
                             {
                                 result += "\r\n\t";
                                 if (text[i] == '{' || text[i] == ',')
@@ -481,6 +496,7 @@ namespace Grafcet_design_v4
             }
             catch (Exception x)
             {
+                MessageBox.Show("File save error.");
                 Console.WriteLine(x.ToString());
             }
 
@@ -492,6 +508,7 @@ namespace Grafcet_design_v4
             TV_index = 0;
             TV_fullpath = "Main";
             TN_stack = new Stack<TreeNode>();
+            frame.Dispose();
             frame = new Bitmap(PB_grafcet.Width, PB_grafcet.Height);
             grafcet_graphics = new GrafcetGraphics(PB_grafcet.Width, PB_grafcet.Height, Graphics.FromImage(frame));
 
@@ -512,9 +529,9 @@ namespace Grafcet_design_v4
         {
             if (e.KeyValue == 13 && BTN_apply.Enabled)//enter
             {
-                Apply();
                 try
                 {
+                    Apply();
                     UpdateForm();
                     PN_grafcet.HorizontalScroll.Value = PN_grafcet.HorizontalScroll.Maximum / 3;
                     TC_grafcet.SelectedTab = TC_grafcet.TabPages[1];
@@ -534,9 +551,9 @@ namespace Grafcet_design_v4
         {
             if (BTN_apply.Enabled)
             {
-                Apply();
                 try
                 {
+                    Apply();
                     UpdateForm();
                     PN_grafcet.HorizontalScroll.Value = PN_grafcet.HorizontalScroll.Maximum / 3;
                     TC_grafcet.SelectedTab = TC_grafcet.TabPages[1];
@@ -586,6 +603,7 @@ namespace Grafcet_design_v4
             catch (Exception)
             {
             }
+            temp.graphics.Dispose();
 
             UpdatePB(grafcet_graphics.grafcet.SelectStepListAdvance(TV_fullpath));
         }
@@ -725,7 +743,7 @@ namespace Grafcet_design_v4
                 {
 
                 }
-                PB_grafcet.Image.Save(sfd.FileName);
+                frame.Save(sfd.FileName);
             }
         }
 

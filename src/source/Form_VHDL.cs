@@ -14,7 +14,7 @@ namespace Grafcet_design_v4
         public Dictionary<string, List<EntityPin>> entity_pin_list;
         public Dictionary<string, List<Register>> register_list;
 
-        // 子圖元件腳位所連接的訊號, key : entity\component\pin
+        // 子圖元件腳位所連接的訊號, key : entity\step number\pin
         public Dictionary<string, string> connection_list;
 
         public string entity_now;
@@ -82,7 +82,7 @@ namespace Grafcet_design_v4
                     Component c = new Component(step.step_action, step.step_number, step.link_output_number[0]);
                     foreach (EntityPin ep in entity_pin_list[step.step_action])
                     {
-                        string key = name + "\\" + step.step_action + "\\" + ep.name;
+                        string key = name + "\\" + step.step_number + "\\" + ep.name;
                         string connection = connection_list.ContainsKey(key) ? connection_list[key] : ep.name;
                         c.component_pin_list.Add(new ComponentPin(ep.name, ep.direction, ep.type, connection));
                     }
@@ -118,7 +118,7 @@ namespace Grafcet_design_v4
             }
             foreach (DataGridViewRow row in DGV_connection.Rows)
             {
-                connection_list[entity_now + "\\" + CellText(row, 0, "") + "\\" + CellText(row, 1, "")] = CellText(row, 2, CellText(row, 1, ""));
+                connection_list[entity_now + "\\" + row.Tag + "\\" + CellText(row, 1, "")] = CellText(row, 2, CellText(row, 1, ""));
             }
         }
 
@@ -140,7 +140,7 @@ namespace Grafcet_design_v4
             {
                 foreach (ComponentPin cp in c.component_pin_list)
                 {
-                    DGV_connection.Rows.Add(c.sub_grafcet, cp.name, cp.connection_pin);
+                    DGV_connection.Rows[DGV_connection.Rows.Add(c.sub_grafcet, cp.name, cp.connection_pin)].Tag = c.active_number;
                 }
             }
         }

@@ -167,7 +167,7 @@ namespace Grafcet_design_v4
                                     checkStep.Add(link_input);
                                     count++;
                                 }
-                                text += ":";
+                                text += "and " + s.condition_list[0] + ":";
                                 foreach (int link_input in nextStep.link_input_number)
                                 {
                                     text += "\n" + "\t\t\tself.X" + link_input.ToString() + " = 0";
@@ -445,7 +445,7 @@ namespace Grafcet_design_v4
                                     checkStep.Add(link_input);
                                     count++;
                                 }
-                                text += ")" + "\n" + "\t{";
+                                text += " && (" + s.condition_list[0] + "))" + "\n" + "\t{";
                                 foreach (int link_input in nextStep.link_input_number)
                                 {
                                     text += "\n" + "\t\tX" + link_input.ToString() + " = 0;";
@@ -663,7 +663,7 @@ namespace Grafcet_design_v4
                 text += "architecture arch of " + entity_name + " is" + "\n";
                 foreach (Component c in cl)
                 {
-                    text += "\tsignal X" + c.active_number + "_finish" + "\t:\t buffer std_logic := '0';" + "\n";
+                    text += "\tsignal X" + c.active_number + "_finish" + "\t:\t std_logic := '0';" + "\n";
                     text += "\tcomponent " + c.sub_grafcet + " port (" + "\n";
                     int count = 0;
                     foreach (ComponentPin cp in c.component_pin_list)
@@ -802,7 +802,6 @@ namespace Grafcet_design_v4
 
                                 text += "if X" + link_input.ToString() + " = '1' and " + sl[link_input%10].condition_list[0] + " then";
                                 text += "\n" + "\t" + "\n" + "\t\t" + "X" + link_input.ToString() + " <= '0';";
-                                text += "\n" + "\t\t" + "X" + nextStep.step_number.ToString() + " <= '1';";
                                 if (nextStep.step_number >= 10 && nextStep.step_number % 10 == 0)
                                 {
                                     text += "\n" + "\t\t" + "X" + (nextStep.step_number / 10).ToString() + "_finish <= '1';" + "\n" + "\t" + "\n" + "\t";
@@ -915,11 +914,11 @@ namespace Grafcet_design_v4
                     }
                 
                 }
-                if (sl[0].step_number % 10 != 0)
+                if (sl[0].step_number / 10 != 0)
                 {
-                    text += "\n" + "\t" + "elsif X" + (sl[0].step_number % 10).ToString() + "_finish = '1' then" + "\n";
-                    text += "\t\t" +"X"+(sl[0].step_number % 10).ToString() + "_finish <= '0';"+ "\n";
-                    text += "\t\t" + "X" + sl[0].step_number +"<='1'"+ "\n";
+                    text += "\n" + "\t" + "elsif X" + (sl[0].step_number / 10).ToString() + "_finish = '1' then" + "\n";
+                    text += "\t\t" +"X"+(sl[0].step_number / 10).ToString() + "_finish <= '0';"+ "\n";
+                    text += "\t\t" + "X" + sl[0].step_number +"<='1';"+ "\n";
 
                 }
                 text += "\t" + "end if;" + "\n";
