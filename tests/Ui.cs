@@ -33,7 +33,7 @@ namespace Grafcet_design_v4.Tests
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == kind && f.Visible && (kind != "DialogForm" || f.AcceptButton != null));
+                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == kind && f.Visible && f.AcceptButton != null);
                 if (window == null)
                     return;
                 timer.Stop();
