@@ -128,7 +128,7 @@ namespace Grafcet_design_v4
                     {
                         if (!checkStep.Contains(s.step_number))
                         {
-                            if(s.link_output_type == Grafcet_Design.LinkType.finish)
+                            if(s.link_output_type == Grafcet_Design.LinkType.track)
                             {
                                 text += "\n" +
                                     "\t\tif self.X" + s.step_number.ToString() + " == 1 and " + s.condition_list[0] + ":" + "\n";
@@ -405,7 +405,7 @@ namespace Grafcet_design_v4
                     {
                         if (!checkStep.Contains(s.step_number))
                         {
-                            if (s.link_output_type == Grafcet_Design.LinkType.finish)
+                            if (s.link_output_type == Grafcet_Design.LinkType.track)
                             {
                                 text += "\n" + 
                                     "\tif((X" + s.step_number.ToString() + " == 1) && (" + s.condition_list[0] + "))" + "\n" + 
@@ -772,7 +772,7 @@ namespace Grafcet_design_v4
                             text += "\n" + "\tels";
                         }
 
-                        if (s.link_output_type == Grafcet_Design.LinkType.finish)
+                        if (s.link_output_type == Grafcet_Design.LinkType.track)
                         {
                             text += "if X" + s.step_number.ToString() + " = '1' and " + s.condition_list[0] + " then" + "\n" + "\t";
 

@@ -14,7 +14,6 @@ namespace Grafcet_Design
     public enum LinkType
     {
         track = 0,
-        finish = track,
         divergence_and = 1,
         convergence_and = 2,
         divergence_or = 3,
