@@ -31,7 +31,7 @@ namespace Grafcet_design_v4
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.MenuStrip menuStrip1;
-        private System.Windows.Forms.ToolStripMenuItem fIleToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem openjsonToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem savejsonToolStripMenuItem;
@@ -111,7 +111,7 @@ namespace Grafcet_design_v4
                 GrafcetGraphics temp = new GrafcetGraphics(PB_grafcet.Width, PB_grafcet.Height, Graphics.FromImage(frame), sl);
                 temp.focus_number = focus_number;
                 temp.focus_sub_grafcet = focus_sub_grafcet;
-                temp.ReflashFrame();
+                temp.RefreshFrame();
                 PB_grafcet.Image = frame;
                 temp.graphics.Dispose();
             }
@@ -209,7 +209,7 @@ namespace Grafcet_design_v4
             CB_step_type.SelectedIndex = (int)s.step_type;
         }
 
-        private List<string> SplitContition(string str)
+        private List<string> SplitCondition(string str)
         {
             List<string> temp = new List<string>();
             try
@@ -258,7 +258,7 @@ namespace Grafcet_design_v4
             grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].step_action = TB_action.Text;
             grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].link_output_type = (LinkType)CB_output_type.SelectedIndex;
             grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].link_output_number = SplitNumber(TB_output_number.Text);
-            grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].condition_list = SplitContition(TB_condition.Text);
+            grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].condition_list = SplitCondition(TB_condition.Text);
             grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].sub_grafcet = new List<Step>();
 
             grafcet_graphics.grafcet.OptimizeStepList(TV_fullpath);
@@ -943,7 +943,7 @@ namespace Grafcet_design_v4
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form_Grafcet));
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
-            this.fIleToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.openjsonToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.savejsonToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1002,7 +1002,7 @@ namespace Grafcet_design_v4
             // menuStrip1
             // 
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.fIleToolStripMenuItem,
+            this.fileToolStripMenuItem,
             this.helpToolStripMenuItem,
             this.aboutToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
@@ -1011,9 +1011,9 @@ namespace Grafcet_design_v4
             this.menuStrip1.TabIndex = 1;
             this.menuStrip1.Text = "menuStrip1";
             // 
-            // fIleToolStripMenuItem
+            // fileToolStripMenuItem
             // 
-            this.fIleToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.newToolStripMenuItem,
             this.openjsonToolStripMenuItem,
             this.savejsonToolStripMenuItem,
@@ -1022,9 +1022,9 @@ namespace Grafcet_design_v4
             this.exportvhdlToolStripMenuItem,
             this.exportVHDLProjectToolStripMenuItem,
             this.exportPythonToolStripMenuItem});
-            this.fIleToolStripMenuItem.Name = "fIleToolStripMenuItem";
-            this.fIleToolStripMenuItem.Size = new System.Drawing.Size(38, 20);
-            this.fIleToolStripMenuItem.Text = "FIle";
+            this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
+            this.fileToolStripMenuItem.Size = new System.Drawing.Size(38, 20);
+            this.fileToolStripMenuItem.Text = "FIle";
             // 
             // newToolStripMenuItem
             // 

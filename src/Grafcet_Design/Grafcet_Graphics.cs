@@ -43,7 +43,7 @@ namespace Grafcet_Design
          * 繪圖參數
          */
         private int graphics_width;
-        private int graphics_heigh;
+        private int graphics_height;
         private int graphics_middle;
         private int edge_right;
         private int edge_left;
@@ -73,14 +73,14 @@ namespace Grafcet_Design
         private int convergence_or_top_v_length;
 
         /* 初始化繪圖輔助類別 */
-        public GrafcetGraphics(int width, int heigh, Graphics g)
+        public GrafcetGraphics(int width, int height, Graphics g)
         {
             // basic attribute
             this.focus_number = -1;
             this.focus_sub_grafcet = -1;
             this.graphics = g;
             this.graphics_width = width;
-            this.graphics_heigh = heigh;
+            this.graphics_height = height;
             this.graphics_middle = width / 2;
 
             // draw parameter
@@ -132,14 +132,14 @@ namespace Grafcet_Design
         }
 
         /* 初始化繪圖輔助類別 */
-        public GrafcetGraphics(int width, int heigh, Graphics g, string json)
+        public GrafcetGraphics(int width, int height, Graphics g, string json)
         {
             // basic attribute
             this.focus_number = -1;
             this.focus_sub_grafcet = -1;
             this.graphics = g;
             this.graphics_width = width;
-            this.graphics_heigh = heigh;
+            this.graphics_height = height;
             this.graphics_middle = width / 2;
 
             // draw parameter
@@ -190,14 +190,14 @@ namespace Grafcet_Design
             this.grafcet = new Grafcet(json);
         }
 
-        public GrafcetGraphics(int width, int heigh, Graphics g, List<Step> step_list)
+        public GrafcetGraphics(int width, int height, Graphics g, List<Step> step_list)
         {
             // basic attribute
             this.focus_number = -1;
             this.focus_sub_grafcet = -1;
             this.graphics = g;
             this.graphics_width = width;
-            this.graphics_heigh = heigh;
+            this.graphics_height = height;
             this.graphics_middle = width / 2;
 
             // draw parameter
@@ -397,7 +397,7 @@ namespace Grafcet_Design
             }
         }
 
-        private void DrawFillTriangInitial(Point p)
+        private void DrawFillTriangleInitial(Point p)
         {
             Brush brush = null;
             // initial edge offset
@@ -612,25 +612,25 @@ namespace Grafcet_Design
             Point initial_input = grafcet.step_input_point[grafcet.step_list[0].step_number];
             initial_input.Y -= Interact_initial_top_length;
             Console.WriteLine(initial_input.X.ToString());
-            int horizonal_location;
+            int horizontal_location;
             if (connect_point.X > graphics_middle)
             {
-                horizonal_location = edge_right + Interact_initial_right_offset;
+                horizontal_location = edge_right + Interact_initial_right_offset;
                 edge_right += side_edge_gain;
             }
             else
             {
-                horizonal_location = edge_left - Interact_initial_left_offset;
+                horizontal_location = edge_left - Interact_initial_left_offset;
                 edge_left -= side_edge_gain;
             }
             int vertical_location = edge_bottom + Interact_initial_bottom_offset;
             edge_bottom += bottom_edge_gain;
             graphics.DrawLine(black_pen, connect_point, new Point(connect_point.X, vertical_location));
-            graphics.DrawLine(black_pen, new Point(connect_point.X, vertical_location), new Point(horizonal_location, vertical_location));
-            graphics.DrawLine(black_pen, new Point(horizonal_location, vertical_location), new Point(horizonal_location, initial_input.Y));
-            graphics.DrawLine(black_pen, new Point(horizonal_location, initial_input.Y), initial_input);
+            graphics.DrawLine(black_pen, new Point(connect_point.X, vertical_location), new Point(horizontal_location, vertical_location));
+            graphics.DrawLine(black_pen, new Point(horizontal_location, vertical_location), new Point(horizontal_location, initial_input.Y));
+            graphics.DrawLine(black_pen, new Point(horizontal_location, initial_input.Y), initial_input);
             graphics.DrawLine(black_pen, initial_input, new Point(initial_input.X, initial_input.Y + Interact_initial_top_length));
-            DrawFillTriangInitial(new Point(initial_input.X, initial_input.Y + Interact_initial_top_length - 1));
+            DrawFillTriangleInitial(new Point(initial_input.X, initial_input.Y + Interact_initial_top_length - 1));
         }
         
         /* * Memo: Connect.cs
@@ -650,23 +650,23 @@ namespace Grafcet_Design
                 input.Y -= Interact_top_length;
 
                 Console.WriteLine(input.X.ToString());
-                int horizonal_location;
+                int horizontal_location;
                 if (connect_point.X > graphics_middle)
                 {
-                    horizonal_location = edge_right + Interact_initial_right_offset;
+                    horizontal_location = edge_right + Interact_initial_right_offset;
                     edge_right += side_edge_gain;
                 }
                 else
                 {
-                    horizonal_location = edge_left - Interact_initial_left_offset;
+                    horizontal_location = edge_left - Interact_initial_left_offset;
                     edge_left -= side_edge_gain;
                 }
                 int vertical_location = edge_bottom + Interact_bottom_offset;
                 edge_bottom += bottom_edge_gain;
                 graphics.DrawLine(black_pen, connect_point, new Point(connect_point.X, vertical_location));
-                graphics.DrawLine(black_pen, new Point(connect_point.X, vertical_location), new Point(horizonal_location, vertical_location));
-                graphics.DrawLine(black_pen, new Point(horizonal_location, vertical_location), new Point(horizonal_location, input.Y));
-                graphics.DrawLine(black_pen, new Point(horizonal_location, input.Y), input);
+                graphics.DrawLine(black_pen, new Point(connect_point.X, vertical_location), new Point(horizontal_location, vertical_location));
+                graphics.DrawLine(black_pen, new Point(horizontal_location, vertical_location), new Point(horizontal_location, input.Y));
+                graphics.DrawLine(black_pen, new Point(horizontal_location, input.Y), input);
                 if (connect_point.X > graphics_middle)
                 {
                     DrawFillTriangleRight(input);
@@ -877,7 +877,7 @@ namespace Grafcet_Design
             this.edge_bottom = 0;
         }
        
-        public void ReflashFrame()
+        public void RefreshFrame()
         {
             graphics.Clear(Color.White);
             grafcet.ParmInitial();
