@@ -233,10 +233,9 @@ namespace Grafcet_Design
         {
             try
             {
-                List<JsonStep> square1 = JsonConvert.DeserializeObject<List<JsonStep>>(grafcet_json);
-                json_step_list = square1;
+                json_step_list = JsonConvert.DeserializeObject<List<JsonStep>>(grafcet_json);
 
-                foreach (JsonStep step in square1)
+                foreach (JsonStep step in json_step_list)
                 {
                     Console.WriteLine(step.StepAction);
                 }
@@ -302,16 +301,6 @@ namespace Grafcet_Design
 
                 //ステップ作動
                 s.step_action = json_s.StepAction;
-
-                //ステップタイプ
-                for (int c = 0; c < step_type_string.Count; c++)
-                {
-                    if (json_s.StepType == step_type_string[c])
-                    {
-                        s.step_type = (StepType)c;
-                        break;
-                    }
-                }
 
                 //ステップタイプ
                 for (int c = 0; c < step_type_string.Count; c++)
