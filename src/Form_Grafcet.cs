@@ -86,7 +86,6 @@ namespace Grafcet_design_v4
             TV_fullpath = "Main";
             focus_number = -1;
             focus_sub_grafcet = -1;
-            focus_sub_grafcet = -1;
             BTN_apply.Enabled = false;
             BTN_remove.Enabled = false;
 
@@ -166,11 +165,10 @@ namespace Grafcet_design_v4
             {
                 if (step.step_type == StepType.sub_grafcet)
                 {
-                    string t = step.step_action;
                     TreeNode retreenode = new TreeNode(step.step_action);
 
                     node.Nodes.Add(retreenode);
-                    NodeRecursion(step.sub_grafcet, retreenode, level + 1, index, step.step_number, fullpath + "\\" + t);
+                    NodeRecursion(step.sub_grafcet, retreenode, level + 1, index, step.step_number, fullpath + "\\" + step.step_action);
                     index++;
                 }
             }
@@ -253,7 +251,7 @@ namespace Grafcet_design_v4
                 return;
             }
             int index = grafcet_graphics.grafcet.GetGrafcetNodeIndexAdvance(TV_fullpath);
-            grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].step_number = Convert.ToInt32(TB_Number.Text);
+            grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].step_number = step_number;
             grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].step_type = (StepType)CB_step_type.SelectedIndex;
             grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].step_action = TB_action.Text;
             grafcet_graphics.grafcet.grafcet_node_list[index].grafcet[step_number % 10].link_output_type = (LinkType)CB_output_type.SelectedIndex;
@@ -527,7 +525,7 @@ namespace Grafcet_design_v4
 
         private void TB_Number_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13 && BTN_apply.Enabled)//enter
+            if (e.KeyCode == Keys.Enter && BTN_apply.Enabled)
             {
                 try
                 {
@@ -618,8 +616,6 @@ namespace Grafcet_design_v4
                     TN_stack_pop_flag = true;
                     TreeNode temp_node = TN_stack.Pop();
                     TV_grafcet.SelectedNode = temp_node;
-                    TV_grafcet.SelectedNode = temp_node;
-                    TV_grafcet.SelectedNode = temp_node;
                 }
                 catch (Exception ex)
                 {
@@ -649,20 +645,6 @@ namespace Grafcet_design_v4
                         && real_Y1 < y && y < real_Y1 + 50)
                         {
                             TC_grafcet.SelectedIndex = 1;
-                            for (int i = 0; i < LV_step.Items.Count; i++)
-                            {
-                                if (i == step.step_number % 10)
-                                {
-                                    LV_step.Items[i].Focused = true;
-                                    LV_step.Items[i].Selected = true;
-
-                                }
-                                else
-                                {
-                                    LV_step.Items[i].Focused = false;
-                                    LV_step.Items[i].Selected = false;
-                                }
-                            }
                             for (int i = 0; i < LV_step.Items.Count; i++)
                             {
                                 if (i == step.step_number % 10)
