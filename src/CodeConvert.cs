@@ -362,7 +362,7 @@ namespace Grafcet_design_v4
                 {
                     text += String.Format(",X{0} ", s.step_number);
                 }
-                text += String.Format(");" + "\n");
+                text += ");" + "\n";
 
                 text += "while(1)" + "\n";
                 text += "{" + "\n";
@@ -388,7 +388,7 @@ namespace Grafcet_design_v4
                 {
                     text += String.Format(",X{0} ", s.step_number);
                 }
-                text += String.Format(");" + "\n");
+                text += ");" + "\n";
                 text += "}"+ "\n" +"}" + "\n";
                 return text;
             }
@@ -552,7 +552,7 @@ namespace Grafcet_design_v4
                             {
                                 text += String.Format(",X{0} ", sub_s.step_number);
                             }
-                            text += String.Format(");" + "\n");
+                            text += ");" + "\n";
                         }
                         text += "}" + "\n";
                     }
@@ -628,7 +628,7 @@ namespace Grafcet_design_v4
                 foreach(Grafcet_Design.Step s in sl)
                 {
                     String num = s.step_number.ToString();
-                    if (System.Convert.ToInt32(num) != 0)
+                    if (s.step_number != 0)
                     {
                         if (first)
                         {
@@ -665,11 +665,9 @@ namespace Grafcet_design_v4
                 {
                     text += "\tsignal X" + c.active_number + "_finish" + "\t:\t std_logic := '0';" + "\n";
                     text += "\tcomponent " + c.sub_grafcet + " port (" + "\n";
-                    int count = 0;
                     foreach (ComponentPin cp in c.component_pin_list)
                     {
                         text += "\t\t" + cp.name + " : " + cp.direction + "\t" + cp.type + ";" + "\n";
-                        count++;
                     }
                     text += "\t\tclk : in\tstd_logic;" + "\n";
                     text += "\t\tX" + c.active_number + "\t:\tin std_logic;";
@@ -710,11 +708,9 @@ namespace Grafcet_design_v4
                 foreach (Component c in cl)     //call subcircuit instance
                 {
                     text += "\tInst_" + c.sub_grafcet + " : " + c.sub_grafcet + " port map(" + "\n";
-                    int count = 0;
                     foreach (ComponentPin cp in c.component_pin_list)
                     {
                         text += "\t\t" + cp.name + " => " + cp.connection_pin + "," + "\n";
-                        count++;
                     }
 
                     text += "\t\tclk => clk," + "\n";
@@ -995,7 +991,7 @@ namespace Grafcet_design_v4
                             {
                                 text += String.Format(",X{0} ", sub_s.step_number);
                             }
-                            text += String.Format(");" + "\n");
+                            text += ");" + "\n";
                         }
                         text += "}" + "\n";
                     }
