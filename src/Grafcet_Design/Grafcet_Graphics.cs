@@ -899,7 +899,7 @@ namespace Grafcet_Design
             }
             if (!grafcet.step_output_point.ContainsKey(grafcet.step_list[0].step_number))
             {
-                grafcet.step_output_point.Add(grafcet.step_list[0].step_number, new Point(p.X, p.Y + 50));
+                grafcet.step_output_point.Add(grafcet.step_list[0].step_number, new Point(p.X, p.Y + step_rect_size.Height));
             }
             /* * Memo
              * 用來繪製step, step_output -->> step_input
@@ -919,7 +919,7 @@ namespace Grafcet_Design
             Point p = new Point(graphics_width / 2 - 60, 50);
             grafcet.step_input_point.Add(grafcet.step_list[0].step_number, p);
 
-            grafcet.step_output_point.Add(grafcet.step_list[0].step_number, new Point(p.X, p.Y + 50));
+            grafcet.step_output_point.Add(grafcet.step_list[0].step_number, new Point(p.X, p.Y + step_rect_size.Height));
             LinkToStep(grafcet.step_list[0]); // output --> input
             LinkToStep(grafcet.step_list[0]);
         }
@@ -1028,9 +1028,6 @@ namespace Grafcet_Design
             int step_number = step.link_input_number.Count;
             if (!(step_number > 1))
                 return;
-            int base_middle = p.X;
-            int base_left = p.X - (convergence_base_length / 2);
-            int base_interval = ((convergence_base_length * step_number) - 60) / (step_number - 1);
 
             Point p2 = new Point(p.X, p.Y + convergence_and_top_v_length + 5 + convergence_and_bottom_v_length);
             int num = step.step_number;
