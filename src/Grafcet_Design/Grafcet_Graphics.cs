@@ -516,7 +516,7 @@ namespace Grafcet_Design
                 graphics.DrawRectangle(black_pen, rect);
             }
 
-            graphics.DrawString(step.step_number.ToString(), step_font, Brushes.Black, new Point(p.X, p.Y + 25), stringFormat);
+            graphics.DrawString(step.step_number.ToString(), step_font, Brushes.Black, new Point(p.X, p.Y + step_rect_size.Height / 2), stringFormat);
             StepTransfer(step); // input --> output
         }
        
@@ -532,7 +532,7 @@ namespace Grafcet_Design
                 graphics.DrawRectangle(black_pen, rect);
             }
 
-            graphics.DrawString(step.step_number.ToString(), step_font, Brushes.Black, new Point(p.X, p.Y + 25), stringFormat);
+            graphics.DrawString(step.step_number.ToString(), step_font, Brushes.Black, new Point(p.X, p.Y + step_rect_size.Height / 2), stringFormat);
 
             /* * Memo
              * 繪製水平功能區的框線
@@ -570,7 +570,7 @@ namespace Grafcet_Design
             {
                 graphics.DrawRectangle(black_pen, rect);
             }
-            graphics.DrawString(step.step_number.ToString(), step_font, Brushes.Black, new Point(p.X, p.Y + 25), stringFormat);
+            graphics.DrawString(step.step_number.ToString(), step_font, Brushes.Black, new Point(p.X, p.Y + step_rect_size.Height / 2), stringFormat);
             graphics.DrawLine(black_pen, new Point(p.X + step_rect_size.Width / 2, p.Y + step_rect_size.Height / 2),
                                                         new Point(p.X + step_rect_size.Width / 2 + step_action_connect_length,
                                                                     p.Y + step_rect_size.Height / 2));
